@@ -76,6 +76,7 @@ namespace SharedMBENs
 					System.Media.SoundPlayer player = new System.Media.SoundPlayer(stream);
 
 					//Play the sound
+					player.Load();
 					player.Play();
 				}
 			}
