@@ -124,10 +124,12 @@ namespace SharedMBENs.Tests
 		[Fact]
 		public void EmailListSerializesOnlyTheEmail()
 		{
+			XmlSerializer serializer = new XmlSerializer(typeof(EmailList));
 			StringWriter sw = new StringWriter();
-			new XmlSerializer(typeof(EmailList)).Serialize(sw, new EmailList("d@example.org"));
-			Assert.DoesNotContain("Comment", sw.ToString());
-			EmailList list = (EmailList)new XmlSerializer(typeof(EmailList)).Deserialize(new StringReader(sw.ToString()));
+			serializer.Serialize(sw, new EmailList("d@example.org"));
+			string xml = sw.ToString();
+			Assert.DoesNotContain("Comment", xml);
+			EmailList list = (EmailList)serializer.Deserialize(new StringReader(xml));
 			Assert.Equal("d@example.org", list.Email);
 		}
 	}
