@@ -155,9 +155,8 @@ namespace SharedMBENs
 				ret = true;
 				_Updated = false;
 			}
-			catch (Exception Err)
+			catch (Exception)
 			{
-				string ErrorMessage=Err.Message;
 			}
 			finally
 			{
@@ -192,9 +191,8 @@ namespace SharedMBENs
 				ret = true;
 				_Updated = true;
 			}
-			catch (Exception Err)
+			catch (Exception)
 			{
-				string ErrorMessage = Err.Message;
 			}
 			return ret;
 		}
@@ -217,9 +215,8 @@ namespace SharedMBENs
 				ret = true;
 				_Updated = true;
 			}
-			catch (Exception Err)
+			catch (Exception)
 			{
-				string ErrorMessage = Err.Message;
 			}
 			return ret;
 		}
@@ -242,9 +239,8 @@ namespace SharedMBENs
 				ret = true;
 				_Updated = true;
 			}
-			catch (Exception Err)
+			catch (Exception)
 			{
-				string ErrorMessage = Err.Message;
 			}
 			return ret;
 		}
