@@ -109,11 +109,7 @@ namespace SharedMBENs
 				if (File.Exists(ConfigFile) == false)
 					return null;
 
-				// Supplies only the type for the serializer; Deserialize returns a separate
-				// instance.
-				conf = new UserConfiguration();
-
-				XmlSerializer serializer = new XmlSerializer(conf.GetType());
+				XmlSerializer serializer = new XmlSerializer(typeof(UserConfiguration));
 				fs = new FileStream(ConfigFile, FileMode.Open);
 				conf = (UserConfiguration)serializer.Deserialize(fs);
 				// Must follow deserialization, which would otherwise leave it at its default.
