@@ -311,9 +311,9 @@ namespace SharedMBENs
 		{
 		}
 
-		public EmailAddress(string name)
+		public EmailAddress(string email)
 		{
-			_Email = name;
+			_Email = email;
 		}
 
 		public string Email

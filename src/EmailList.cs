@@ -10,9 +10,9 @@ namespace SharedMBENs
 		{
 		}
 
-		public EmailList(string name)
+		public EmailList(string email)
 		{
-			_Email = name;
+			_Email = email;
 		}
 
 		public string Email
